@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class expt : MonoBehaviour {
+
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	}
+}

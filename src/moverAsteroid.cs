@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class moverAsteroid : MonoBehaviour {
+
+
+	void Start () {
+	}
+
+	void Update () {
+		
+	}
+}
