@@ -124,6 +124,7 @@ public class GameController: MonoBehaviour
 		ScoreText = GameObject.FindWithTag ("scoreText").GetComponent <Text>();
 		fpsCamera = GameObject.FindWithTag ("fpsCamera");
 		waveText = GameObject.FindWithTag ("waveText").GetComponent <Text>();
+		LevelText = GameObject.FindWithTag ("levelText").GetComponent <Text>();
 		gameflow = 0;
 
 		score = 0;
@@ -133,6 +134,7 @@ public class GameController: MonoBehaviour
 		exp = 0;
 		nextexp = firstexp;
 		pc = GameObject.FindWithTag ("Player").GetComponent<PlayerController> ();
+		UpdateLevel ();
 		updateStar ();
 		playerHealth = pc.health;
 		UpdateHealth();
@@ -162,6 +164,7 @@ public class GameController: MonoBehaviour
 	IEnumerator showLevelUp()
 	{
 		LevelUpText.text = "Level Up!!";
+		UpdateLevel ();
 		yield return new WaitForSeconds(1.4f);
 		LevelUpText.text = string.Empty;
 
@@ -260,9 +263,10 @@ public class GameController: MonoBehaviour
 
 	public void addScore(int scoreVal,string prefab,Vector3 position,Quaternion rotation)
 	{
-		// The boss version gives a higher experience rate, 0.4 instead of 0.35; its pickup is
-		// spawned by the caller.
+		// The boss version gives a higher experience rate, 0.4 instead of 0.35, and brings the
+		// fractal back where it stood; its pickup is spawned by the caller.
 		waveprev = wavecount;
+		StartCoroutine (spawnback (prefab, position, rotation));
 
 		score += scoreVal * wavecount;
 		exp += scoreVal * (wavecount/pc.level) * 0.4f;

@@ -132,14 +132,12 @@ public class PlayerController : MonoBehaviour{
 		gamecontroller.changeHealth(health);
 		healthmax+=lv.healthmaxl*level;
 		healthSlider.maxValue = healthmax;
-		// The energy slider takes energyMax before it is raised below, so its maximum trails the
-		// real cap by one level-up.
-		energySlider.maxValue = energyMax;
 		// level is raised before the energy bonus and after the others, so energyMax grows by
 		// EnergyMaxl times the new level: going from level 1 gives healthl*1 health but
 		// EnergyMaxl*2 energy.
 		level++;
 		energyMax += lv.EnergyMaxl*level;
+		energySlider.maxValue = energyMax;
 	}
 
 	public void upgradeShot (){

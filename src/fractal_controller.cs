@@ -59,7 +59,7 @@ public class fractal_controller : MonoBehaviour {
 			if (iscenter)
 			{
 				//im the boss
-				gamecontroller.addScore(scoreVal,type,pos,transform.rotation);
+				gamecontroller.addScore(scoreVal,type,pos,rot);
 				gamecontroller.spawnCookie(transform.position);
 
 			}
@@ -86,7 +86,7 @@ public class fractal_controller : MonoBehaviour {
 				if (iscenter)
 				{
 					//im the boss
-					gamecontroller.addScore(scoreVal,type,pos,transform.rotation);
+					gamecontroller.addScore(scoreVal,type,pos,rot);
 					gamecontroller.spawnCookie(transform.position);
 					
 				}
