@@ -183,9 +183,11 @@ namespace UnityEngine {
 						a [c, k] /= d;
 					}
 					for (int r = 0; r < 4; r++) {
-						double f = a [r, c];
-						for (int k = 0; r != c && k < 8; k++) {
-							a [r, k] -= f * a [c, k];
+						if (r != c) {
+							double f = a [r, c];
+							for (int k = 0; k < 8; k++) {
+								a [r, k] -= f * a [c, k];
+							}
 						}
 					}
 				}
