@@ -363,6 +363,7 @@ public class GameController: MonoBehaviour
 				StartCoroutine(spawnTrail());
 				trailspawned = true;
 			}
+			yield return new WaitForSeconds (waveWait);
 			// waveWait grows 40% every fifth wave.
 			if(wavecount % 5==0 && wavecount != 0)
 			{

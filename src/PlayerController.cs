@@ -292,9 +292,7 @@ public class PlayerController : MonoBehaviour{
 
 			Vector3 wantedpos = new Vector3(fpsCamera.position.x,1.68f -0.1f * newperspective,transform.position.z - 1.77f + 0.1f*newperspective);
 			fpsCamera.position = wantedpos;
-			// fpsCamera.rotation.y and .z are quaternion components, not Euler angles, even though
-			// they are passed in as angles here.
-			Quaternion newrot = Quaternion.Euler(new Vector3(31.5f -1.58f *newperspective,fpsCamera.rotation.y,fpsCamera.rotation.z));
+			Quaternion newrot = Quaternion.Euler(new Vector3(31.5f -1.58f *newperspective,fpsCamera.eulerAngles.y,fpsCamera.eulerAngles.z));
 			fpsCamera.rotation = newrot;
 		}
 	}
@@ -343,11 +341,10 @@ public class PlayerController : MonoBehaviour{
 		if (!isstarting && !gamecontroller.isPaused) {
 			if (shoot && Time.time > nextFire) {
 				nextFire = Time.time + fireRate;
-				// Energy is spent before the check, so a shot that would drop energy to zero or
-				// below still costs energy but spawns nothing; energy can go negative.
-				energy -= mainMana;
-				gamecontroller.changeEnergy (energy);
-				if (energy > 0) {
+				// A shot that would drop energy to zero or below is neither paid for nor fired.
+				if (energy - mainMana > 0) {
+					energy -= mainMana;
+					gamecontroller.changeEnergy (energy);
 					GameObject bobj = Instantiate (shot, shotSpawn.position, Quaternion.identity) as GameObject;
 					GameObject bobj2 = null;
 					if (isUpgrade) {
@@ -371,10 +368,13 @@ public class PlayerController : MonoBehaviour{
 			}
 			if (shootBazooka && Time.time > nextBazookaFire) {
 				nextBazookaFire = Time.time + BazookafireRate;
-				// The bazooka skips the energy check and always fires; it is a single shot,
+				// The bazooka is held to the same energy rule as the main gun; it is a single shot,
 				// because shootBazooka is cleared here.
-				energy -= BazookaMana;
-				GameObject bobj = Instantiate (Bazooka, shotSpawn.position, Quaternion.identity) as GameObject;
+				if (energy - BazookaMana > 0) {
+					energy -= BazookaMana;
+					gamecontroller.changeEnergy (energy);
+					GameObject bobj = Instantiate (Bazooka, shotSpawn.position, Quaternion.identity) as GameObject;
+				}
 				shootBazooka = false;
 
 			}
@@ -423,10 +423,11 @@ public class PlayerController : MonoBehaviour{
 				fireRate += value;
 			} else {
 				// If the boost would push the delay to 0.05 or below, the delay is clamped to
-				// 0.05, and afterwards it becomes 0.12 rather than the earlier value.
+				// 0.05 and the amount taken is given back afterwards.
+				value = fireRate - 0.05f;
 				fireRate = 0.05f;
 				yield return new WaitForSeconds (interval);
-				fireRate = fireRate + 0.07f;
+				fireRate += value;
 			}
 		}
 		else if (other.tag == "snipeshotCookie") {
@@ -533,9 +534,8 @@ public class PlayerController : MonoBehaviour{
 					child.transform.SetParent (gameObject.transform);
 					child.transform.position = other.transform.position;
 					if (isfireshielded) {
-						// A shield returns from the whole handler, which also skips
-						// damage(asteroidDamage) and the death check.
-						return;
+						// A shield only spares the ship the element; the hit itself still counts.
+						continue;
 					}
 					StartCoroutine (burn (child.gameObject, other.gameObject));
 				}
@@ -544,7 +544,7 @@ public class PlayerController : MonoBehaviour{
 					child.transform.position = other.transform.position;
 
 					if (isiceshielded) {
-						return;
+						continue;
 					}
 					StartCoroutine (freeze (child.gameObject, other.gameObject));
 				}
@@ -563,7 +563,7 @@ public class PlayerController : MonoBehaviour{
 					child.transform.position = other.transform.position;
 
 					if (isfireshielded) {
-						return;
+						continue;
 					}
 					StartCoroutine (burn (child.gameObject, other.gameObject));
 				}
@@ -571,7 +571,7 @@ public class PlayerController : MonoBehaviour{
 					child.transform.SetParent (gameObject.transform);
 					child.transform.position = other.transform.position;
 					if (isiceshielded) {
-						return;
+						continue;
 					}
 					StartCoroutine (freeze (child.gameObject, other.gameObject));
 				}

@@ -110,7 +110,7 @@ public class fractal : MonoBehaviour {
 		transform.parent = parent.transform;
 		// Scale is relative to the parent and jittered by ±0.3, e.g. childScale 0.5 gives a factor
 		// between 0.2 and 0.8.
-		transform.localScale = parent.transform.localScale * Random.Range(childScale-0.3f,childScale+0.3f);
+		transform.localScale = Vector3.one * Random.Range(childScale-0.3f,childScale+0.3f);
 		transform.localPosition = Vector3.up * (0.5f+0.5f*childScale);
 		// This assignment overrides the one above, so the child sits along the given direction,
 		// half a parent plus half a child out from the centre.

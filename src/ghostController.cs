@@ -30,8 +30,6 @@ public class ghostController : MonoBehaviour {
 	void Awake () 
 	{
 		myTransform = transform;
-		// Captured in Awake, before Start sets a new velocity, so Update keeps restoring this
-		// earlier value.
 		initvel = GetComponent<Rigidbody>().velocity;
 		
 	}
@@ -52,6 +50,7 @@ public class ghostController : MonoBehaviour {
 		// Aims back toward the centre line: x and y are pulled in by 30% of the offset while z
 		// heads toward the player at -22, all scaled by speed.
 		GetComponent<Rigidbody>().velocity = new Vector3(-(transform.position.x*0.3f), -(transform.position.y*0.3f), -22f) * speed ;
+		initvel = GetComponent<Rigidbody>().velocity;
 
 	}
 	void Update () 

@@ -80,6 +80,14 @@ namespace UnityEngine {
 			return new Quaternion (a.x * s, a.y * s, a.z * s, (float)Math.Cos (half));
 		}
 
+		// The angles that Euler turns back into q: z first, then x, then y.
+		internal static Vector3 angles (Quaternion q) {
+			double x = Math.Asin (Mathf.Clamp (2 * (q.w * q.x - q.y * q.z), -1, 1));
+			double y = Math.Atan2 (2 * (q.x * q.z + q.w * q.y), 1 - 2 * (q.x * q.x + q.y * q.y));
+			double z = Math.Atan2 (2 * (q.x * q.y + q.w * q.z), 1 - 2 * (q.x * q.x + q.z * q.z));
+			return new Vector3 ((float)(x * 180 / Math.PI), (float)(y * 180 / Math.PI), (float)(z * 180 / Math.PI));
+		}
+
 		internal static Quaternion inverse (Quaternion q) {
 			return new Quaternion (-q.x, -q.y, -q.z, q.w);
 		}

@@ -190,6 +190,8 @@ namespace UnityEngine {
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
+		public Vector3 eulerAngles { get { return Quaternion.angles (rotation); } }
+
 		internal Vector3 lossyScale {
 			get { return up == null ? localScale : Vector3.scale (up.lossyScale, localScale); }
 		}

@@ -29,10 +29,12 @@ public class jobs {
 		start (false);
 		gc.spawnWait = 0.02f;
 		pc.health = 1e6f;
-		Assert.Contains ("wave=2", does ("play", "wait 2.2"));
+		// the five hazards are out by 2.1 s, then the next wave waits waveWait
+		Assert.Contains ("wave=1", does ("play", "wait 4"));
+		Assert.Contains ("wave=2", does ("wait 0.2"));
 		Assert.Equal (15, gc.hazardCount);
 		Assert.True (count ("enemySmall") > 0);
-		Assert.Contains ("wave=5", does ("wait 2"));
+		Assert.Contains ("wave=5", does ("wait 8.3"));
 		Assert.Equal (0.4f, gc.staticChance, 3);
 		Assert.Equal (19, gc.bombOffset);
 	}
@@ -213,6 +215,8 @@ public class jobs {
 		fractal[] nodes = Runner.Objects.Select (g => g.GetComponent<fractal> ()).Where (f => f != null).ToArray ();
 		Assert.Equal (21, nodes.Length);
 		Assert.Equal (16, nodes.Count (f => f.depth == 3));
+		// a child's scale is childScale 0.5 ± 0.3 of its parent's, at every depth
+		Assert.All (nodes.Where (f => f.depth > 1), f => Assert.InRange (f.transform.localScale.x, 0.2f, 0.8f));
 	}
 
 	[Fact]
@@ -221,8 +225,9 @@ public class jobs {
 		GameObject near = put (gc.hazard2 [2], 8, 2), far = put (gc.hazard2 [2], 20), behind = put (gc.hazard2 [2], -2);
 		does ("wait 2");
 		Assert.True (near.transform.position.magnitude < 6);
-		Assert.InRange (far.transform.position.z, 19.9f, 20);
-		Assert.InRange (behind.transform.position.z, -2.1f, -2);
+		// out of range or behind, a ghost only drifts on its velocity from Start
+		Assert.InRange (far.transform.position.z, 11.1f, 11.3f);
+		Assert.InRange (behind.transform.position.z, -10.9f, -10.7f);
 	}
 
 	[Fact]
@@ -302,7 +307,7 @@ public class jobs {
 	[Fact]
 	public void job28_restart_reloads_the_level_and_runs_again () {
 		start (false);
-		Assert.Contains ("wave=2", does ("play", "gear up", "wait 6", "pause"));
+		Assert.Contains ("wave=2", does ("play", "gear up", "wait 7.5", "pause"));
 		string s = does ("restart");
 		Assert.Contains ("score=Score:<b>0</b> wave=1 stars=0 level=Lvl 1 health=100/100 energy=50/50 gear=1 mul=X 1", s);
 		Assert.Contains ("shown: play startCamera", s);

@@ -35,7 +35,8 @@ public class rules {
 		start ();
 		does ("play");
 		pc.energy = 2;
-		Assert.Contains ("energy=0/50", does ("fire down", "wait 0.1"));
+		does ("fire down", "wait 0.5");
+		Assert.Equal (2, pc.energy);
 		Assert.Equal (0, count ("shot"));
 	}
 
@@ -93,11 +94,12 @@ public class rules {
 		put (cookie ("fireshieldCookie"), 0.5f);
 		element (gc.prefab1);
 		does ("wait 2");
-		Assert.Equal (health, pc.health);
+		// the hit, but no burn
+		Assert.Equal (health - 3, pc.health);
 	}
 
 	[Fact]
-	public void the_fire_rate_pickup_restores_the_rate_or_leaves_it_at_twelve_hundredths () {
+	public void the_fire_rate_pickup_restores_the_rate_in_both_branches () {
 		start ();
 		does ("play");
 		put (cookie ("firerateCookie"), 0.5f);
@@ -110,7 +112,7 @@ public class rules {
 		does ("wait 0.2");
 		Assert.Equal (0.05f, pc.fireRate, 3);
 		does ("wait 8");
-		Assert.Equal (0.12f, pc.fireRate, 3);
+		Assert.Equal (0.1f, pc.fireRate, 3);
 	}
 
 	[Fact]
