@@ -69,7 +69,7 @@ public class GameController: MonoBehaviour
 	private int score ;
 	private int wavecount;
 	private float playerHealth ;
-	private float playerHealthPriv ;
+	private float playerHealthPrev ;
 	private float playerEnergy;
 	private float waveprev;
 	public float waveoffset;
@@ -214,7 +214,7 @@ public class GameController: MonoBehaviour
 		playBtn.SetActive (false);
 		cameraStart.SetActive (false);
 		fpsCamera.SetActive (true);
-		StartCoroutine (spawnEneies());
+		StartCoroutine (spawnEnemies());
 
 	}
 	/// <summary>
@@ -223,16 +223,13 @@ public class GameController: MonoBehaviour
 	/// </summary>
 	public void spawnCookie(Vector3 pos)
 	{
-		int mod = 0;
-		GameObject mod2 = null;
-		mod = Random.Range (0, 6);
-		mod2 = cookies [mod];
+		GameObject cookie = cookies [Random.Range (0, 6)];
 		if (waveEnd) {
-			mod2 = cookies[0];		
+			cookie = cookies[0];		
 		}
-		GameObject mod3 = (GameObject)Instantiate (mod2, pos, Quaternion.identity);//spawn hazards
+		GameObject spawned = (GameObject)Instantiate (cookie, pos, Quaternion.identity);
 		// A long lifetime keeps the pickup around until it is collected.
-		mod3.GetComponent<destroyByTime> ().lifetime = 1000;	
+		spawned.GetComponent<destroyByTime> ().lifetime = 1000;	
 	}
 
 	void Update ()
@@ -287,7 +284,7 @@ public class GameController: MonoBehaviour
 	}
 	public void changeHealth(float healthp)
 	{
-		playerHealthPriv =playerHealth;
+		playerHealthPrev =playerHealth;
 		playerHealth = healthp;
 		UpdateHealth ();
 	}
@@ -307,7 +304,7 @@ public class GameController: MonoBehaviour
 	void UpdateHealth ()
 	{
 		healthSlider.value = playerHealth;
-		playerHealthPriv = playerHealth;
+		playerHealthPrev = playerHealth;
 	}
 	void UpdateEnergy ()
 	{
@@ -327,15 +324,14 @@ public class GameController: MonoBehaviour
 		} else {
 			prefabed = prefab1;
 		}
-		GameObject effect = null;
 		yield return new WaitForSeconds(11f);
-		effect = (GameObject)Instantiate(prefabedEffect, position, rotation);
+		GameObject effect = (GameObject)Instantiate(prefabedEffect, position, rotation);
 		yield return new WaitForSeconds(4f);
 		Destroy (effect);
-		GameObject t = (GameObject)Instantiate (prefabed, position, rotation);
+		Instantiate (prefabed, position, rotation);
 		yield return 0;
 	}
-	IEnumerator spawnEneies()
+	IEnumerator spawnEnemies()
 	{
 		yield return new WaitForSeconds(startWait);
 		while(true)
@@ -386,7 +382,7 @@ public class GameController: MonoBehaviour
 		// single file.
 		for (int i=0; i<trailCount;i++) 
 		{
-			GameObject mod3 = (GameObject)Instantiate (enemySmall, spawnPosition, spawnRotation);//spawn hazards
+			Instantiate (enemySmall, spawnPosition, spawnRotation);
 			yield return new WaitForSeconds(trailGapWait);
 		}
 
@@ -400,7 +396,7 @@ public class GameController: MonoBehaviour
 		float zcomp = spawnz;
 		Quaternion spawnRotation = Quaternion.identity;
 		Vector3 spawnPosition = new Vector3 (xcomp, ycomp, zcomp);
-		GameObject mod3 = (GameObject)Instantiate (hazard, spawnPosition, spawnRotation);//spawn hazards
+		Instantiate (hazard, spawnPosition, spawnRotation);
 		yield return new WaitForSeconds(spawnWait);
 	}
 
@@ -413,7 +409,7 @@ public class GameController: MonoBehaviour
 		// Stars are laid 0.2 apart in z, e.g. trailCount 5 spans 0.8 units.
 		for (int i=0;i<trailCount;i++) 
 		{
-			GameObject mod3 = (GameObject)Instantiate (star, spawnPosition, spawnRotation);//spawn stars
+			Instantiate (star, spawnPosition, spawnRotation);
 			zcomp +=0.2f;
 			spawnPosition = new Vector3 (xcomp, ycomp, zcomp);
 		}
@@ -459,7 +455,7 @@ public class GameController: MonoBehaviour
 			lastFractal += fractalOffset + Random.value*0.4f;
 			xcomp = Random.Range (-2.0F, 2.0f);
 			ycomp = Random.Range (-2f, 2f);
-			GameObject mod3 = frac_array [Random.Range (0, 2)];
+			GameObject fractalPrefab = frac_array [Random.Range (0, frac_array.Length)];
 			Quaternion quat = Quaternion.identity;
 			if(fracrotate)
 			{
@@ -467,7 +463,7 @@ public class GameController: MonoBehaviour
 				// stays under a degree on each axis.
 				quat = Quaternion.Euler(Random.insideUnitSphere);
 			}
-			Instantiate (mod3, new Vector3 (xcomp, ycomp, lastFractal), quat);
+			Instantiate (fractalPrefab, new Vector3 (xcomp, ycomp, lastFractal), quat);
 		}
 		if (spawnz > lastStar) {
 			lastStar += starOffset+Random.value*0.4f;
@@ -529,7 +525,7 @@ public class GameController: MonoBehaviour
 		}
 		// The increase is added to the old count, so with gameDifficulty 1 wave 2 adds 10 and wave
 		// 3 adds 15.
-		hazardCount += (int)(wavecount*gameDifficulty*5);
+		hazardCount += wavecount*gameDifficulty*5;
 		if(wavecount>4f)
 		{
 			fracrotate = true;
