@@ -54,7 +54,7 @@ public class PlayerController : MonoBehaviour{
 	//controls
 	public float zSensitivity;
 	public float xSensitivity;
-	private Matrix4x4 caliberationMatrix;
+	private Matrix4x4 calibrationMatrix;
 	private Vector3 inputAccel;
 	Vector3 wantedDeadZone = Vector3.zero;
 	public bool isstarting;
@@ -273,14 +273,12 @@ public class PlayerController : MonoBehaviour{
 		// vector onto it, and the inverse undoes that tilt for later readings.
 		wantedDeadZone = Input.acceleration;
 		Quaternion rotateQuaternion = Quaternion.FromToRotation (new Vector3 (0, 0, -1), wantedDeadZone);
-		Matrix4x4 matrix = Matrix4x4.TRS (Vector3.zero, rotateQuaternion, new Vector3 (1, 1, 1));
-		caliberationMatrix = matrix.inverse;
+		calibrationMatrix = Matrix4x4.TRS (Vector3.zero, rotateQuaternion, Vector3.one).inverse;
 	}
 
 	Vector3 getAccel(Vector3 accel)
 	{
-		Vector3 accelRet =  caliberationMatrix.MultiplyVector (accel);
-		return accelRet;
+		return calibrationMatrix.MultiplyVector (accel);
 	}
 
 	public void ChangePerspective(){
@@ -345,22 +343,22 @@ public class PlayerController : MonoBehaviour{
 				if (energy - mainMana > 0) {
 					energy -= mainMana;
 					gamecontroller.changeEnergy (energy);
-					GameObject bobj = Instantiate (shot, shotSpawn.position, Quaternion.identity) as GameObject;
-					GameObject bobj2 = null;
+					GameObject shotObj = Instantiate (shot, shotSpawn.position, Quaternion.identity) as GameObject;
+					GameObject upgradeObj = null;
 					if (isUpgrade) {
-						bobj2 = Instantiate (shotUpgrade, shotSpawn.position, Quaternion.identity) as GameObject;
+						upgradeObj = Instantiate (shotUpgrade, shotSpawn.position, Quaternion.identity) as GameObject;
 					}
 					if (ispower) {
-						bobj.tag = "powershot";
-						if (bobj2 != null) {
-							bobj2.tag = "powershot";
+						shotObj.tag = "powershot";
+						if (upgradeObj != null) {
+							upgradeObj.tag = "powershot";
 						}
 					}
 					if (issnipe) {
-						destroyByTime dbt = bobj.GetComponent<destroyByTime> ();	
+						destroyByTime dbt = shotObj.GetComponent<destroyByTime> ();	
 						dbt.lifetime += snipeLife;
-						if (bobj2 != null) {
-							dbt = bobj2.GetComponent<destroyByTime> ();
+						if (upgradeObj != null) {
+							dbt = upgradeObj.GetComponent<destroyByTime> ();
 							dbt.lifetime += snipeLife;
 						}
 					}
@@ -373,7 +371,7 @@ public class PlayerController : MonoBehaviour{
 				if (energy - BazookaMana > 0) {
 					energy -= BazookaMana;
 					gamecontroller.changeEnergy (energy);
-					GameObject bobj = Instantiate (Bazooka, shotSpawn.position, Quaternion.identity) as GameObject;
+					Instantiate (Bazooka, shotSpawn.position, Quaternion.identity);
 				}
 				shootBazooka = false;
 
