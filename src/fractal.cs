@@ -14,7 +14,7 @@ public class fractal : MonoBehaviour {
 	public int maxDepth;
 	public float childScale;
 
-	int hud;
+	int hitPoints;
 
 	void OnTriggerEnter(Collider other) 
 	{
@@ -30,9 +30,9 @@ public class fractal : MonoBehaviour {
 		}
 		// Any other trigger, including the player, costs one hit point; a player hit has already
 		// queued this object for destruction.
-		hud-- ;
-		Debug.Log (hud);
-		if (hud < 1) 
+		hitPoints-- ;
+		Debug.Log (hitPoints);
+		if (hitPoints < 1) 
 		{
 			Destroy(gameObject);
 		}
@@ -43,10 +43,10 @@ public class fractal : MonoBehaviour {
 		gameObject.AddComponent<MeshRenderer>().material = material;//adds above material
 		// Hit points shrink with depth: depth 1 gets 4, depth 3 gets 2, and anything at depth 4 or
 		// deeper is floored to 1.
-		hud = 5-gameObject.GetComponent<fractal> ().depth;
-		if(hud<1)
+		hitPoints = 5-depth;
+		if(hitPoints<1)
 			{
-			hud=1;
+			hitPoints=1;
 			}
 		Debug.Log ("in start");
 		// Branching stops at maxDepth, so with maxDepth 1 the root stays a single cube.

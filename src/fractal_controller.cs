@@ -107,21 +107,20 @@ public class fractal_controller : MonoBehaviour {
 	/// </summary>
 	private void asteroidMod(GameObject aster)
 	{
-		int mod = 0;
-		int mod2 = 0;
+		int marked = 0;
 		foreach (Transform child in aster.transform) {
 			if (child.tag == "particle_fire" || child.tag == "particle_ice"){
-				mod2++;
+				marked++;
 				// Returning on the first match means the code below runs only for unmarked
 				// asteroids.
 				return;
 			}
 		}
-		if (mod2 == 0) {
-			GameObject mod3 = (GameObject) Instantiate (element_obj, transform.position, transform.rotation);
-			mod3.transform.SetParent (aster.transform);
-			mod3.transform.position = aster.transform.position;
-			mod3.transform.localScale =new Vector3(0.4f, 0.4f, 0.7f);
+		if (marked == 0) {
+			GameObject element = (GameObject) Instantiate (element_obj, transform.position, transform.rotation);
+			element.transform.SetParent (aster.transform);
+			element.transform.position = aster.transform.position;
+			element.transform.localScale =new Vector3(0.4f, 0.4f, 0.7f);
 			
 			//change color
 
