@@ -8,7 +8,7 @@ using static play;
 public class jobs {
 
 	[Fact]
-	public void job01_start_screen () {
+	public void start_screen () {
 		start (false);
 		string s = game.status ();
 		Assert.Contains ("score=Score:<b>0</b> wave=1 stars=0 level=Lvl 1 health=100/100 energy=50/50", s);
@@ -16,7 +16,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job02_play_begins_the_run_and_the_waves_after_startWait () {
+	public void play_begins_the_run_and_the_waves_after_startWait () {
 		start (false);
 		Assert.Contains ("shown: fpsCamera soundON", does ("play", "wait 1.9"));
 		Assert.Equal (0, count ("asteroid", "asteroidbig", "ghost"));
@@ -25,7 +25,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job03_waves_rise_with_a_trail_each_and_every_fifth_is_harder () {
+	public void waves_rise_with_a_trail_each_and_every_fifth_is_harder () {
 		start (false);
 		gc.spawnWait = 0.02f;
 		pc.health = 1e6f;
@@ -40,7 +40,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job04_the_world_follows_the_ship_and_things_are_laid_ahead () {
+	public void the_world_follows_the_ship_and_things_are_laid_ahead () {
 		start (false);
 		does ("play", "wait 6");
 		float z = pc.transform.position.z;
@@ -52,7 +52,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job05_tilt_steers_from_the_calibrated_pose_inside_the_boundary () {
+	public void tilt_steers_from_the_calibrated_pose_inside_the_boundary () {
 		start ();
 		does ("accel 0 0.5 -0.87", "play", "wait 1");
 		Assert.Equal (0, pc.transform.position.x, 2);
@@ -64,7 +64,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job06_tilt_off_shows_the_stick_and_steers_by_it () {
+	public void tilt_off_shows_the_stick_and_steers_by_it () {
 		start ();
 		Assert.Contains ("tiltOFF joystick", does ("play", "tilt off", "accel 0.5 0 -0.87", "stick -1 0", "wait 1"));
 		Assert.True (pc.transform.position.x < -0.5f);
@@ -72,7 +72,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job07_the_main_gun_fires_every_fireRate_for_energy () {
+	public void the_main_gun_fires_every_fireRate_for_energy () {
 		start ();
 		string s = does ("play", "fire down", "wait 0.9");
 		Assert.Equal (4, count ("shot"));
@@ -83,7 +83,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job08_the_bazooka_fires_one_rocket_a_press () {
+	public void the_bazooka_fires_one_rocket_a_press () {
 		start ();
 		string s = does ("play", "bazooka down", "wait 1.5");
 		Assert.Equal (1, count ("rocketshot"));
@@ -91,7 +91,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job09_the_upgrade_adds_a_second_shot_and_toggles () {
+	public void the_upgrade_adds_a_second_shot_and_toggles () {
 		start ();
 		does ("play", "upgrade", "fire down", "wait 0.1");
 		Assert.Equal (2, count ("shot"));
@@ -100,7 +100,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job10_gears_change_speed_buttons_texts_and_fire_the_beam () {
+	public void gears_change_speed_buttons_texts_and_fire_the_beam () {
 		start ();
 		Assert.Contains ("gear=2 mul=X 2", does ("gear up"));
 		Assert.Equal (20, pc.speed);
@@ -111,7 +111,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job11_health_and_energy_regenerate_each_interval () {
+	public void health_and_energy_regenerate_each_interval () {
 		start ();
 		does ("play");
 		pc.health = 50;
@@ -120,7 +120,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job12_shots_destroy_hazards_for_score_times_wave () {
+	public void shots_destroy_hazards_for_score_times_wave () {
 		start ();
 		does ("play");
 		put (gc.hazard2 [0], 6);
@@ -131,7 +131,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job13_collisions_cost_health_and_flash_the_damage_image () {
+	public void collisions_cost_health_and_flash_the_damage_image () {
 		start ();
 		does ("play");
 		put (gc.hazard2 [0], 2);
@@ -141,7 +141,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job14_touching_a_bomb_is_game_over () {
+	public void touching_a_bomb_is_game_over () {
 		start ();
 		does ("play");
 		put (gc.bomb, 0.5f);
@@ -152,7 +152,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job15_each_star_adds_the_gear_number () {
+	public void each_star_adds_the_gear_number () {
 		start ();
 		does ("play", "gear up");
 		put (gc.star, 1);
@@ -160,7 +160,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job16_a_pickup_is_named_on_the_info_line_and_lasts_its_interval () {
+	public void a_pickup_is_named_on_the_info_line_and_lasts_its_interval () {
 		start ();
 		does ("play");
 		put (cookie ("powershotCookie"), 1);
@@ -171,7 +171,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job17_an_asteroid_through_a_fire_fractal_burns_the_ship () {
+	public void an_asteroid_through_a_fire_fractal_burns_the_ship () {
 		start ();
 		does ("play");
 		pc.regenVal = 0;
@@ -182,7 +182,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job18_experience_past_the_threshold_levels_up () {
+	public void experience_past_the_threshold_levels_up () {
 		start ();
 		does ("play");
 		gc.nextexp = 1;
@@ -195,7 +195,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job19_a_destroyed_fractal_centre_comes_back_where_it_stood () {
+	public void a_destroyed_fractal_centre_comes_back_where_it_stood () {
 		start ();
 		does ("play");
 		Vector3 at = put (gc.prefab1, 5).transform.position;
@@ -208,7 +208,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job20_a_fractal_node_grows_its_branches_to_maxDepth () {
+	public void a_fractal_node_grows_its_branches_to_maxDepth () {
 		start ();
 		put (gc.prefab2, 60);
 		does ("wait 2");
@@ -220,7 +220,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job21_ghosts_home_on_the_ship_within_range_until_they_pass_it () {
+	public void ghosts_home_on_the_ship_within_range_until_they_pass_it () {
 		start ();
 		GameObject near = put (gc.hazard2 [2], 8, 2), far = put (gc.hazard2 [2], 20), behind = put (gc.hazard2 [2], -2);
 		does ("wait 2");
@@ -231,7 +231,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job22_objects_expire_or_leave_the_play_volume () {
+	public void objects_expire_or_leave_the_play_volume () {
 		start ();
 		put (gc.hazard2 [0], -38);
 		put (gc.star, -38);
@@ -244,7 +244,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job23_pause_stops_game_time_and_resume_restores_it () {
+	public void pause_stops_game_time_and_resume_restores_it () {
 		start ();
 		string s = does ("play", "pause", "wait 1");
 		Assert.StartsWith ("t=0.04 ", s);
@@ -257,7 +257,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job24_settings_freeze_the_game_until_ok () {
+	public void settings_freeze_the_game_until_ok () {
 		start ();
 		string s = does ("play", "settings", "wait 1");
 		Assert.Contains ("shown: fpsCamera settings soundON", s);
@@ -268,7 +268,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job25_sound_and_music_toggles () {
+	public void sound_and_music_toggles () {
 		start ();
 		string s = does ("sound off", "music off");
 		Assert.Contains ("soundOFF musicOFF", s);
@@ -279,7 +279,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job26_the_view_sets_the_camera_which_keeps_level_while_the_ship_banks () {
+	public void the_view_sets_the_camera_which_keeps_level_while_the_ship_banks () {
 		start ();
 		string s = does ("play", "view 8", "accel 0.5 0 -0.87", "wait 1");
 		Vector3 camera = pc.fpsCamera.position - pc.transform.position;
@@ -291,7 +291,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job27_game_over_lifts_the_camera_then_pauses_with_the_panel () {
+	public void game_over_lifts_the_camera_then_pauses_with_the_panel () {
 		start ();
 		does ("play");
 		pc.health = 2;
@@ -305,7 +305,7 @@ public class jobs {
 	}
 
 	[Fact]
-	public void job28_restart_reloads_the_level_and_runs_again () {
+	public void restart_reloads_the_level_and_runs_again () {
 		start (false);
 		Assert.Contains ("wave=2", does ("play", "gear up", "wait 7.5", "pause"));
 		string s = does ("restart");
